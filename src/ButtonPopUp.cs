@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonPopUp : MonoBehaviour {
+    public Button thisButton;
+    public Button otherButton;
+    public Button otherButton2;
+
+    public Button[] childButtons;
+
+    bool clicked = false;
+
+    // Start is called before the first frame update
+    void Start() {
+        thisButton = GetComponent<Button>();
+
+        // Includes this object's own Button, which is why element 0 is skipped later.
+        childButtons = GetComponentsInChildren<Button>();
+    }
+
+    void OnClickfirst() {
+        ClipButton clipButton = gameObject.GetComponent<ClipButton>();
+        clipButton.CheckButton();
+        foreach (Button child in childButtons) {
+            // Skips the first button found, this object's own button.
+            if (child != childButtons[0])
+            {
+                child.image.enabled = true;
+                child.enabled = true;
+                Image[] images = child.GetComponentsInChildren<Image>();
+                // Collapses both sibling popups so only this one stays open.
+                otherButton.GetComponent<ButtonPopUp>().OnClickSecond();
+                otherButton2.GetComponent<ButtonPopUp>().OnClickSecond();
+                foreach (Image images2 in images) 
+                    if (images2 != images[0]) {
+                        images2.enabled = true;
+                    }
+            }
+        }
+
+        clicked = true;
+    }
+
+    public void OnClickSecond() {
+        foreach (Button child in childButtons) {
+            if (child != childButtons[0])
+            {
+                Image[] images = child.GetComponentsInChildren<Image>();
+                foreach (Image images2 in images) {
+                    if (images2 != images[0]) {
+                        images2.enabled = false;
+                    }
+                }
+                child.image.enabled = false;
+                child.enabled = false;
+        }
+    }
+        clicked = false;
+    }
+
+    // Update is called once per frame
+    void Update() {
+        if (!clicked) {
+            // Adds a new listener every frame, so one click can invoke the handler many times.
+            thisButton.onClick.AddListener(OnClickfirst);
+        }
+        if (clicked) {
+            thisButton.onClick.AddListener(OnClickSecond);
+        }
+        else {
+            // Runs every frame while not clicked, keeping child buttons hidden.
+            OnClickSecond();
+        }
+        
+    }
+}
