@@ -61,6 +61,7 @@ public class EndGameUI : MonoBehaviour {
         }
     }
     public void ReturnToMenu() {
+        Destroy(GameManager.instance.gameObject);
         SceneManager.LoadScene(GameManager.instance.Scene);
     }
 }

@@ -92,12 +92,11 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     /// <param name="building">string, building prefab name</param>
     public void CheckMorale(string building) {
-        // Clamps before adjusting, so morale can end up to 0.1 outside 0.1 to 2, e.g. 2 becomes
-        // 2.1 after a store.
-        morale = Mathf.Clamp(morale, 0.1f, 2);
         if(building == "Factory") { morale -= 0.1f; }
         if (building == "Office") { morale += 0.1f; }
         if (building == "Store") { morale += 0.1f; }
+        // Clamps after adjusting, so morale stays within 0.1 to 2.
+        morale = Mathf.Clamp(morale, 0.1f, 2);
     }
     /// <summary>
     /// Resets the cost of every building

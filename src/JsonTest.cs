@@ -9,11 +9,10 @@ public class JsonTest : MonoBehaviour {
     public class SavedClass
     {
         /// <summary>
-        /// Private fields without SerializeField are not serialized by JsonUtility, so the written
-        /// JSON holds no values.
+        /// Private fields marked SerializeField, so JsonUtility writes their values.
         /// </summary>
-        private int i = 5;
-        private string j = "Hello World!";
+        [SerializeField] private int i = 5;
+        [SerializeField] private string j = "Hello World!";
 
         public SavedClass(int _i, string _j)
         {
