@@ -21,6 +21,9 @@ public class ButtonPopUp : MonoBehaviour {
     void OnClickfirst() {
         ClipButton clipButton = gameObject.GetComponent<ClipButton>();
         clipButton.CheckButton();
+        // Collapses both sibling popups so only this one stays open.
+        otherButton.GetComponent<ButtonPopUp>().OnClickSecond();
+        otherButton2.GetComponent<ButtonPopUp>().OnClickSecond();
         foreach (Button child in childButtons) {
             // Skips the first button found, this object's own button.
             if (child != childButtons[0])
@@ -28,9 +31,6 @@ public class ButtonPopUp : MonoBehaviour {
                 child.image.enabled = true;
                 child.enabled = true;
                 Image[] images = child.GetComponentsInChildren<Image>();
-                // Collapses both sibling popups so only this one stays open.
-                otherButton.GetComponent<ButtonPopUp>().OnClickSecond();
-                otherButton2.GetComponent<ButtonPopUp>().OnClickSecond();
                 foreach (Image images2 in images) 
                     if (images2 != images[0]) {
                         images2.enabled = true;
@@ -60,8 +60,10 @@ public class ButtonPopUp : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
+        // Keeps one listener, for the current state, so one click invokes one handler.
+        thisButton.onClick.RemoveListener(OnClickfirst);
+        thisButton.onClick.RemoveListener(OnClickSecond);
         if (!clicked) {
-            // Adds a new listener every frame, so one click can invoke the handler many times.
             thisButton.onClick.AddListener(OnClickfirst);
         }
         if (clicked) {

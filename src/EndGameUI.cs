@@ -51,10 +51,13 @@ public class EndGameUI : MonoBehaviour {
     }
 
     void CheckHighscore() {
-        // Checks only the first three keys; the score overwrites the first slot it ties or beats,
-        // with no shifting of lower entries.
+        // Checks only the first three keys; the score takes the first slot it ties or beats, and the
+        // lower entries shift down one slot.
         for (int i = 0; i < 3; i++) {
             if(GameManager.instance.totalSemiconductors >= PlayerPrefs.GetInt(playerprefKeys[i],0)) {
+                for (int j = 2; j > i; j--) {
+                    PlayerPrefs.SetInt(playerprefKeys[j], PlayerPrefs.GetInt(playerprefKeys[j - 1], 0));
+                }
                 PlayerPrefs.SetInt(playerprefKeys[i], GameManager.instance.totalSemiconductors);
                 break;
             }

@@ -71,13 +71,18 @@ public class GameManager : MonoBehaviour {
         timeoutTimer = 120.0f;
         Cursor.visible = false;
         Cursor.lockState = CursorLockMode.Locked; 
-        // A second GameManager does not become the instance yet still builds starting buildings
-        // and resets costs.
+        // A second GameManager destroys itself, so only the instance builds starting buildings and
+        // resets costs.
         if (instance == null) {
             instance = this;
             DontDestroyOnLoad(gameObject);
+        } else {
+            Destroy(gameObject);
+            return;
         }
         
+        // Resets first too, as the assets keep the costs that the last round raised.
+        ResetBuildingCost();
         // The starting buildings are paid for from Money, so it must cover their cost.
         BuildOnStart();
         // Runs after BuildOnStart, so costs raised by the starting purchases are reset to

@@ -18,8 +18,9 @@ public class TutorialManager : MonoBehaviour {
 
     private void Update() {
         if(StateManager.GetState() == StateManager.GameState.Tutorial) {
-            // Each key press removes the shown panel and advances one stage.
-            if (Input.anyKeyDown) {
+            // Each key press removes the shown panel and advances one stage; the key that leaves the
+            // menu finds no panel shown yet.
+            if (Input.anyKeyDown && currentTutorial != null) {
 
                 Destroy(currentTutorial);
                 tutorialStage++;

@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using StateManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,9 +23,6 @@ public class JobTests {
     static StateManager.GameState State => StateManager.GetState();
 
     static string Play(params string[] commands) {
-        for (int i = 0; i < Game.Buildings.Length; i++) {
-            Game.Buildings[i].cost = Game.StandardCosts[i];
-        }
         Game.Start();
         return Continue(commands);
     }
@@ -54,6 +53,7 @@ public class JobTests {
         SceneManager.LoadScene("Menu");
         Continue("wait 0.1");
         Assert.Same(kept, Manager);
+        Assert.Equal(100, kept.Money);
         Assert.True(kept != null);
     }
 
@@ -89,6 +89,9 @@ public class JobTests {
         }
         Assert.DoesNotContain("Tutorial", screen);
         Assert.Equal(StateManager.GameState.Game, State);
+        Play();
+        StateManager.SetState(StateManager.GameState.Tutorial);
+        Assert.Contains("Tutorial1: ", Continue("key Space"));
     }
 
     [Fact]
@@ -146,6 +149,9 @@ public class JobTests {
         Assert.Contains("Buttons: Factory, F1, F2, F3, Store, Office\n", Continue("click Factory"));
         Assert.Contains("Buttons: Factory, Store, Office, O1, O2, O3\n", Continue("click Office"));
         Assert.Contains("Buttons: Factory, Store, Office\n", Continue("click Office"));
+        Assert.Contains("Buttons: Factory, Store, Office\n", Continue("click Factory", "wait 1", "click Store"));
+        Button.ButtonClickedEvent onClick = GameObject.Find("Factory").GetComponent<Button>().onClick;
+        Assert.Equal(2, ((ICollection)onClick.GetType().GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(onClick)).Count);
     }
 
     [Fact]
@@ -159,14 +165,14 @@ public class JobTests {
 
     [Fact]
     public void WhenTheTimerRunsOutTheEndScreenSavesAndShowsTheScoreThenTheMenuReturns() {
-        SaveHighscores(1000000, 0, 0);
+        SaveHighscores(2, 1, 0);
         Play("wait 130");
         Assert.Equal(StateManager.GameState.Menu, State);
         string screen = Continue(Tutorial.Concat(new[] { "wait 45", "key Space", "wait 45", "key Space", "wait 31" }).ToArray());
         Assert.Equal(StateManager.GameState.Highscore, State);
         int score = Manager.totalSemiconductors;
         Assert.Contains("Score: You made " + score + " semiconductors in total!\n", screen);
-        Assert.Contains("EndHighscore1: 1. 1000000\nEndHighscore2: 2. " + score + "\nEndHighscore3: 3. 0\n", screen);
+        Assert.Contains("EndHighscore1: 1. " + score + "\nEndHighscore2: 2. 2\nEndHighscore3: 3. 1\n", screen);
         Assert.Contains("ReturnText: Returning to menu in '09'!\n", screen);
         GameManager ended = Manager;
         Continue("wait 10");
@@ -179,11 +185,12 @@ public class JobTests {
     public void ReturnOnTheEndScreenGivesAMenuThatLeavesOnTheNextKey() {
         Play(Tutorial);
         Manager.gameLimitTimer = 0;
-        Continue("wait 0.1");
+        Continue("click Factory", "wait 0.1");
         GameManager ended = Manager;
         Continue("click Return", "wait 0.1");
         Assert.True(ended == null);
         Assert.Equal(StateManager.GameState.Menu, State);
+        Assert.Equal(100, Manager.Money);
         Continue("key Space");
         Assert.Equal(StateManager.GameState.Tutorial, State);
     }

@@ -80,6 +80,13 @@ namespace UnityEngine.UI {
             }
 
             /// <summary>
+            /// Removes every listener that calls the same method on the same target.
+            /// </summary>
+            public void RemoveListener(Action call) {
+                listeners.RemoveAll(call.Equals);
+            }
+
+            /// <summary>
             /// Calls every listener in the order they were added.
             /// </summary>
             public void Invoke() {
