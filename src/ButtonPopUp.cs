@@ -31,9 +31,9 @@ public class ButtonPopUp : MonoBehaviour {
                 child.image.enabled = true;
                 child.enabled = true;
                 Image[] images = child.GetComponentsInChildren<Image>();
-                foreach (Image images2 in images) 
-                    if (images2 != images[0]) {
-                        images2.enabled = true;
+                foreach (Image image in images) 
+                    if (image != images[0]) {
+                        image.enabled = true;
                     }
             }
         }
@@ -46,9 +46,9 @@ public class ButtonPopUp : MonoBehaviour {
             if (child != childButtons[0])
             {
                 Image[] images = child.GetComponentsInChildren<Image>();
-                foreach (Image images2 in images) {
-                    if (images2 != images[0]) {
-                        images2.enabled = false;
+                foreach (Image image in images) {
+                    if (image != images[0]) {
+                        image.enabled = false;
                     }
                 }
                 child.image.enabled = false;
