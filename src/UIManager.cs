@@ -17,19 +17,19 @@ public class UIManager : MonoBehaviour {
     }
 
     IEnumerator FadeOutMenu() {
-        CanvasGroup fadeOuts = GameObject.FindGameObjectWithTag("MenuUI").GetComponent<CanvasGroup>();
+        CanvasGroup menuUI = GameObject.FindGameObjectWithTag("MenuUI").GetComponent<CanvasGroup>();
         TextFading fadeText = GetComponent<TextFading>();
         fadeText.enabled = false;
         // Ten 0.05-second steps fade the menu out over about half a second.
         for(float i = 1; i > -0.1f; i -= 0.1f) {
-            fadeOuts.alpha = i; yield return new WaitForSeconds(.05f);
+            menuUI.alpha = i; yield return new WaitForSeconds(.05f);
         }
         yield return new WaitForSeconds(0.5f);
         
-        StartCoroutine(FadeInMenu());
+        StartCoroutine(FadeInGameUI());
     }
    
-    IEnumerator FadeInMenu() {
+    IEnumerator FadeInGameUI() {
         for (float i = 0; i < 1.1f; i += 0.1f) {
             gameUI.alpha = i; yield return new WaitForSeconds(.05f);
         }
