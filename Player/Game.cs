@@ -230,8 +230,8 @@ public static class Game {
         }
         for (int i = 0; i < bases.Length; i++) {
             ButtonPopUp popUp = buttons[bases[i]].GetComponent<ButtonPopUp>();
-            popUp.otherButton = buttons[bases[(i + 1) % 3]];
-            popUp.otherButton2 = buttons[bases[(i + 2) % 3]];
+            popUp.otherButton = buttons[bases[(i + 1) % bases.Length]];
+            popUp.otherButton2 = buttons[bases[(i + 2) % bases.Length]];
         }
         Set(ingame, "button_Fallback", buttons["Factory"]);
 

@@ -13,7 +13,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test for each job of ../shared/JOBS.md, played with typed commands through the scene that
+/// One test for each of the game's jobs, played with typed commands through the scene that
 /// Player builds, and the rules that the jobs rest on.
 /// </summary>
 public class JobTests {
@@ -36,7 +36,7 @@ public class JobTests {
     }
 
     static void SaveHighscores(params int[] scores) {
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < Game.HighscoreKeys.Length; i++) {
             PlayerPrefs.SetInt(Game.HighscoreKeys[i], scores[i]);
         }
     }
